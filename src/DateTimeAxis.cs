@@ -357,14 +357,14 @@ namespace BelneLia.Visualisation.Controls.Dialogs
 				last = new DateTime(left.Year, left.Month, left.Day, left.Hour, left.Minute, 0);
 				majorStep = DateTimeStepElements.Seconds;
 				minorStep = DateTimeStepElements.Milliseconds;
-				recommendation.CommonTitle = last.ToString("d t", CultureInfo.CurrentCulture);
+				recommendation.CommonTitle = last.ToString("g", CultureInfo.CurrentCulture);
 			}
 			else if (Match(compare, DateTimeStepElements.Hours | DateTimeStepElements.Days | DateTimeStepElements.Months | DateTimeStepElements.Years | DateTimeStepElements.Centuries))
 			{
 				last = new DateTime(left.Year, left.Month, left.Day, left.Hour, 0, 0);
 				majorStep = DateTimeStepElements.Minutes;
 				minorStep = DateTimeStepElements.Seconds;
-				recommendation.CommonTitle = last.ToString("d t", CultureInfo.CurrentCulture);
+				recommendation.CommonTitle = last.ToString("g", CultureInfo.CurrentCulture);
 			}
 			else if (Match(compare, DateTimeStepElements.Days | DateTimeStepElements.Months | DateTimeStepElements.Years | DateTimeStepElements.Centuries))
 			{

@@ -43,17 +43,14 @@ namespace BelneLia.Visualisation.Controls.Dialogs
 		public string ErrorText
 		{
 			get { return (string)GetValue(ErrorTextProperty); }
-			// Setting the value through SetValue, such as from a binding, bypasses this setter and
-			// does not refresh the error state.
-			set
-			{
-				SetValue(ErrorTextProperty, value);
-				SetErrorState();
-			}
+			// The change callback refreshes the error state, so a value set by a binding, a style or
+			// SetValue shows too.
+			set { SetValue(ErrorTextProperty, value); }
 		}
 
 		public static readonly DependencyProperty ErrorTextProperty =
-			DependencyProperty.Register("ErrorText", typeof(string), typeof(ErrorPanel), null);
+			DependencyProperty.Register("ErrorText", typeof(string), typeof(ErrorPanel),
+				new PropertyMetadata(null, (dependencyObject, e) => ((ErrorPanel)dependencyObject).SetErrorState()));
 
 		private void SetErrorState()
 		{

@@ -28,23 +28,23 @@ namespace BelneLia.Visualisation.Controls.Dialogs
 
             // Radius and centre are both 40/2 - 5/2 = 17.5, because Canvas positions give the
             // circle's top-left corner, not its middle.
-            double radius = AnimationCanvas.Width / 2 - _circleSize / 2;
-            double centre = AnimationCanvas.Width / 2 - _circleSize / 2;
+            double radius = AnimationCanvas.Width / 2 - _circleSize / 2.0;
+            double centre = AnimationCanvas.Width / 2 - _circleSize / 2.0;
 
             double step = 2 * Math.PI / _number;
             for (int i = 0; i < _number; i++)
             {
-                // The weights total _number - 1 but are divided by _number, so neither end colour
-                // is reached exactly; index 0 gives 14/15 of green.
+                // The weights total _number - 1 and are divided by it, so index 0 is all green and
+                // the last index all gold.
                 Ellipse circle = new Ellipse()
                 {
                     Height = _circleSize,
                     Width = _circleSize,
                     Stroke = new SolidColorBrush(Color.FromArgb(
-                        (byte)((startColour.A * i + endColour.A * (_number - 1 - i)) / _number),
-                        (byte)((startColour.R * i + endColour.R * (_number - 1 - i)) / _number),
-                        (byte)((startColour.G * i + endColour.G * (_number - 1 - i)) / _number),
-                        (byte)((startColour.B * i + endColour.B * (_number - 1 - i)) / _number)))
+                        (byte)((startColour.A * i + endColour.A * (_number - 1 - i)) / (_number - 1)),
+                        (byte)((startColour.R * i + endColour.R * (_number - 1 - i)) / (_number - 1)),
+                        (byte)((startColour.G * i + endColour.G * (_number - 1 - i)) / (_number - 1)),
+                        (byte)((startColour.B * i + endColour.B * (_number - 1 - i)) / (_number - 1))))
                 };
                 Canvas.SetLeft(circle, centre - radius * Math.Cos(i * step));
                 Canvas.SetTop(circle, centre + radius * Math.Sin(i * step));
@@ -53,8 +53,19 @@ namespace BelneLia.Visualisation.Controls.Dialogs
             }
 
             // The storyboard starts running at once while _active is true; Active later pauses or
-            // resumes it.
+            // resumes it. Begin() has no element to look a target name up in, so the animation is
+            // given its target itself.
+            Storyboard.SetTarget(RotationStoryboard.Children[0], Rotation);
             RotationStoryboard.Begin();
+        }
+
+        /// <summary>
+        /// The XAML compiler makes no field for a name inside Resources, so the storyboard is read
+        /// by its key.
+        /// </summary>
+        private Storyboard RotationStoryboard
+        {
+            get { return (Storyboard)AnimationCanvas.Resources["RotationStoryboard"]; }
         }
 
         private readonly int _number = 15;

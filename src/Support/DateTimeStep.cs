@@ -1,0 +1,126 @@
+namespace BelneLia.Visualisation.Controls.Support
+{
+	using System;
+
+	using BelneLia.Visualisation.Controls.Dialogs;
+
+	/// <summary>
+	/// A step along a date/time axis: a number of one time unit.
+	/// </summary>
+	public class DateTimeStep
+	{
+		private DateTimeStepElements _unit;
+		private int _size;
+
+		public DateTimeStep(DateTimeStepElements unit, int size)
+		{
+			_unit = unit;
+			_size = size;
+		}
+
+		/// <summary>
+		/// The sizes worth trying for a unit, ascending; each lines up well when a time is rounded
+		/// down to a multiple of it.
+		/// </summary>
+		public static int[] StepSizes(DateTimeStepElements unit)
+		{
+			switch (unit)
+			{
+				case DateTimeStepElements.Milliseconds:
+					return new[] { 1, 2, 5, 10, 20, 25, 50, 100, 200, 250, 500 };
+				case DateTimeStepElements.Seconds:
+				case DateTimeStepElements.Minutes:
+					return new[] { 1, 2, 5, 10, 15, 30 };
+				case DateTimeStepElements.Hours:
+					return new[] { 1, 2, 3, 6, 12 };
+				case DateTimeStepElements.Days:
+					return new[] { 1, 2, 7, 14 };
+				case DateTimeStepElements.Months:
+					return new[] { 1, 2, 3, 6 };
+				case DateTimeStepElements.Years:
+				case DateTimeStepElements.Centuries:
+					return new[] { 1, 2, 5, 10, 20, 50 };
+				default:
+					return new int[0];
+			}
+		}
+
+		/// <summary>
+		/// The length of the step, taking a month as 30 days and a year as 365 days.
+		/// </summary>
+		public TimeSpan ApproximateDuration
+		{
+			get
+			{
+				switch (_unit)
+				{
+					case DateTimeStepElements.Milliseconds:
+						return TimeSpan.FromMilliseconds(_size);
+					case DateTimeStepElements.Seconds:
+						return TimeSpan.FromSeconds(_size);
+					case DateTimeStepElements.Minutes:
+						return TimeSpan.FromMinutes(_size);
+					case DateTimeStepElements.Hours:
+						return TimeSpan.FromHours(_size);
+					case DateTimeStepElements.Days:
+						return TimeSpan.FromDays(_size);
+					case DateTimeStepElements.Months:
+						return TimeSpan.FromDays(30.0 * _size);
+					case DateTimeStepElements.Years:
+						return TimeSpan.FromDays(365.0 * _size);
+					case DateTimeStepElements.Centuries:
+						return TimeSpan.FromDays(36500.0 * _size);
+					default:
+						return TimeSpan.Zero;
+				}
+			}
+		}
+
+		public void Double()
+		{
+			_size *= 2;
+		}
+
+		/// <summary>
+		/// Halves the size; a step of one unit becomes half of it in the next finer unit, and one
+		/// millisecond stays as it is.
+		/// </summary>
+		public void Halve()
+		{
+			if (_size != 1)
+			{
+				_size /= 2;
+				return;
+			}
+
+			switch (_unit)
+			{
+				case DateTimeStepElements.Centuries:
+					_unit = DateTimeStepElements.Years;
+					_size = 50;
+					break;
+				case DateTimeStepElements.Years:
+					_unit = DateTimeStepElements.Months;
+					_size = 6;
+					break;
+				case DateTimeStepElements.Months:
+					_unit = DateTimeStepElements.Days;
+					_size = 15;
+					break;
+				case DateTimeStepElements.Days:
+					_unit = DateTimeStepElements.Hours;
+					_size = 12;
+					break;
+				case DateTimeStepElements.Hours:
+				case DateTimeStepElements.Minutes:
+					_unit = (DateTimeStepElements)((int)_unit / 2);
+					_size = 30;
+					break;
+				case DateTimeStepElements.Seconds:
+					_unit = DateTimeStepElements.Milliseconds;
+					_size = 500;
+					break;
+			}
+		}
+	}
+}
