@@ -90,36 +90,14 @@ namespace BelneLia.Visualisation.Controls.Support
 			if (_size != 1)
 			{
 				_size /= 2;
-				return;
 			}
-
-			switch (_unit)
+			else if (_unit > DateTimeStepElements.Milliseconds)
 			{
-				case DateTimeStepElements.Centuries:
-					_unit = DateTimeStepElements.Years;
-					_size = 50;
-					break;
-				case DateTimeStepElements.Years:
-					_unit = DateTimeStepElements.Months;
-					_size = 6;
-					break;
-				case DateTimeStepElements.Months:
-					_unit = DateTimeStepElements.Days;
-					_size = 15;
-					break;
-				case DateTimeStepElements.Days:
-					_unit = DateTimeStepElements.Hours;
-					_size = 12;
-					break;
-				case DateTimeStepElements.Hours:
-				case DateTimeStepElements.Minutes:
-					_unit = (DateTimeStepElements)((int)_unit / 2);
-					_size = 30;
-					break;
-				case DateTimeStepElements.Seconds:
-					_unit = DateTimeStepElements.Milliseconds;
-					_size = 500;
-					break;
+				// The next finer unit is the next lower bit; half of one unit in it gives, for
+				// instance, 50 years for a century and 6 months for a year.
+				var finer = new DateTimeStep((DateTimeStepElements)((int)_unit / 2), 1);
+				_size = (int)(ApproximateDuration.Ticks / 2 / finer.ApproximateDuration.Ticks);
+				_unit = finer._unit;
 			}
 		}
 	}
