@@ -244,8 +244,8 @@ namespace BelneLia.Visualisation.Controls.Dialogs
 			{
 				while (recommendation.DragStep.ApproximateDuration.TotalMilliseconds > 10)
 				{
-					// A zero-length range divides by zero here, giving infinity and repeated
-					// halving until the 10 ms limit.
+					// A zero-length range never gets here: it has no pair of major ticks, so its
+					// drag step has size 0 and a zero duration.
 					var density = (double)pixelWidth / range.Milliseconds * (double)recommendation.DragStep.ApproximateDuration.TotalMilliseconds;
 					if (density < 1)
 					{
