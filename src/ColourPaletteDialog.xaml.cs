@@ -31,21 +31,28 @@ namespace BelneLia.Visualisation.Controls.Dialogs
         }
 
         /// <summary>
-        /// Returns the picker's colour on OK, and colour itself on Cancel or when the window is
+        /// Returns the colour picked on OK, and colour itself on Cancel or when the window is
         /// closed. The owner may be null.
         /// </summary>
         public static Color ShowDialog(Window owner, Color colour, Color defaultColour, bool showPicker)
         {
-            return Pick(owner, new ColourPaletteControl(), new SolidColorBrush(colour), new SolidColorBrush(defaultColour), showPicker) ?? colour;
+            Brush picked = Pick(owner, new ColourPaletteControl(), new SolidColorBrush(colour), new SolidColorBrush(defaultColour), showPicker);
+            return picked != null ? FillPaletteControl.ColourOf(picked) : colour;
         }
 
         /// <summary>
-        /// The picker's colour on OK; null on Cancel or when the window is closed.
+        /// On OK, the palette's selected fill while the picker shows its colour, else a solid brush
+        /// of the picker's colour; null on Cancel or when the window is closed.
         /// </summary>
-        internal static Color? Pick(Window owner, FillPaletteControl palette, Brush fill, Brush defaultFill, bool showPicker)
+        internal static Brush Pick(Window owner, FillPaletteControl palette, Brush fill, Brush defaultFill, bool showPicker)
         {
             ColourPaletteDialog dialog = new ColourPaletteDialog(palette, fill, defaultFill, showPicker) { Owner = owner };
-            return dialog.ShowDialog() == true ? dialog.cPicker.SelectedColour : (Color?)null;
+            if (dialog.ShowDialog() != true)
+            {
+                return null;
+            }
+            Color colour = dialog.cPicker.SelectedColour;
+            return colour == FillPaletteControl.ColourOf(palette.SelectedFill) ? palette.SelectedFill : new SolidColorBrush(colour);
         }
 
         private void bOK_Click(object sender, RoutedEventArgs e)

@@ -10,13 +10,12 @@ namespace BelneLia.Visualisation.Controls.Dialogs
     public static class FillPaletteDialog
     {
         /// <summary>
-        /// Returns the picked colour as a solid brush on OK, and fill itself on Cancel or when the
-        /// window is closed. The owner may be null.
+        /// Returns the fill picked on OK, and fill itself on Cancel or when the window is closed.
+        /// The owner may be null.
         /// </summary>
         public static Brush ShowDialog(Window owner, Brush fill, Brush defaultFill, bool showPicker)
         {
-            Color? picked = ColourPaletteDialog.Pick(owner, new FillPaletteControl(), fill, defaultFill, showPicker);
-            return picked.HasValue ? new SolidColorBrush(picked.Value) : fill;
+            return ColourPaletteDialog.Pick(owner, new FillPaletteControl(), fill, defaultFill, showPicker) ?? fill;
         }
     }
 }
