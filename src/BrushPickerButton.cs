@@ -72,7 +72,8 @@ namespace BelneLia.Visualisation.Controls.Dialogs
             {
                 VerticalAlignment = VerticalAlignment.Top,
                 HorizontalAlignment = HorizontalAlignment.Center,
-                Height = Width = Double.NaN,
+                Height = Double.NaN,
+                Width = Double.NaN,
                 BorderThickness = new Thickness(0.0),
                 Child = new ContentPresenter()
             };

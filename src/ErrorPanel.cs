@@ -34,6 +34,10 @@ namespace BelneLia.Visualisation.Controls.Dialogs
 			// Template parts may be missing, so both may be null and are checked before use.
 			ErrorBorder = GetTemplateChild(ErrorBorderElement) as Border;
 			ErrorIcon = GetTemplateChild(ErrorIconElement) as Image;
+			if (ErrorIcon != null && _iconDock.HasValue)
+			{
+				DockPanel.SetDock(ErrorIcon, _iconDock.Value);
+			}
 
 			SetErrorState();
 		}
@@ -83,11 +87,21 @@ namespace BelneLia.Visualisation.Controls.Dialogs
 
 		#region IconDock
 
+		private Dock? _iconDock;
+
 		public Dock IconDock
 		{
-			// Reads the dock of the icon part, which is only set once the template is applied.
-			get { return DockPanel.GetDock(ErrorIcon); }
-			set { DockPanel.SetDock(ErrorIcon, value); }
+			// A dock set before the template is applied, or with no icon part, is kept and passed to
+			// the icon part when it comes; until then the default template's Right is read.
+			get { return ErrorIcon != null ? DockPanel.GetDock(ErrorIcon) : _iconDock ?? Dock.Right; }
+			set
+			{
+				_iconDock = value;
+				if (ErrorIcon != null)
+				{
+					DockPanel.SetDock(ErrorIcon, value);
+				}
+			}
 		}
 
 		#endregion

@@ -46,7 +46,8 @@ namespace BelneLia.Visualisation.Controls.Dialogs
             // leaves it alone.
             this._winFormFont = font;
             this._name = font.Name;
-            this._size = font.Size;
+            // Size is kept in device-independent units, as WinFormFont reads it, so points are scaled by 96/72.
+            this._size = font.SizeInPoints * 96.0f / 72.0f;
             // Bold maps to weight 700; any other style maps to Medium, 500.
             this._weight = (font.Style & FontStyle.Bold) == FontStyle.Bold ? FontWeights.Bold.ToOpenTypeWeight() : FontWeights.Medium.ToOpenTypeWeight();
         }
