@@ -20,8 +20,8 @@ namespace BelneLia.Visualisation.Controls.Dialogs
         public BrushPaletteButton()
         {
             _fillPalette = new FillPaletteControl();
-            _fillPalette.SelectionChanged += new EventHandler(_colourPalette_SelectionChanged);
-            _fillPalette.MoreColoursClick += new RoutedEventHandler(_colourPalette_MoreColoursClick);
+            _fillPalette.SelectionChanged += new EventHandler(_fillPalette_SelectionChanged);
+            _fillPalette.MoreColoursClick += new RoutedEventHandler(_fillPalette_MoreColoursClick);
         }
 
         public Brush SelectedBrush
@@ -69,14 +69,14 @@ namespace BelneLia.Visualisation.Controls.Dialogs
         public static readonly DependencyProperty DefaultBrushProperty =
             DependencyProperty.Register("DefaultBrush", typeof(Brush), typeof(BrushPaletteButton), null);
 
-        private void _colourPalette_MoreColoursClick(object sender, RoutedEventArgs e)
+        private void _fillPalette_MoreColoursClick(object sender, RoutedEventArgs e)
         {
             // The fill dialog result is always applied as the new selection.
             SetSelectedBrush(FillPaletteDialog.ShowDialog(Window.GetWindow(this),
                 _fillPalette.SelectedFill, _fillPalette.DefaultFill, true));
         }
 
-        private void _colourPalette_SelectionChanged(object sender, EventArgs e)
+        private void _fillPalette_SelectionChanged(object sender, EventArgs e)
         {
             SetSelectedBrush(_fillPalette.SelectedFill);
         }

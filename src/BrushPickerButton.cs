@@ -24,7 +24,7 @@ namespace BelneLia.Visualisation.Controls.Dialogs
         public BrushPickerButton()
         {
             _fillPalette = new FillPaletteControl();
-            _fillPalette.SelectionChanged += new EventHandler(_colourPalette_SelectionChanged);
+            _fillPalette.SelectionChanged += new EventHandler(_fillPalette_SelectionChanged);
             _fillPalette.MoreColoursClick += new RoutedEventHandler(_fillPalette_MoreColoursClick);
         }
 
@@ -36,7 +36,7 @@ namespace BelneLia.Visualisation.Controls.Dialogs
                 _fillPalette.SelectedFill, _fillPalette.DefaultFill, true));
         }
 
-        private void _colourPalette_SelectionChanged(object sender, EventArgs e)
+        private void _fillPalette_SelectionChanged(object sender, EventArgs e)
         {
             SetSelectedBrush(_fillPalette.SelectedFill);
         }
