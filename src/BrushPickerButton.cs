@@ -84,7 +84,7 @@ namespace BelneLia.Visualisation.Controls.Dialogs
                 Mode = BindingMode.OneWay,
                 Converter = new ObjectUIElementConverter()
             };
-            (((Border)border).Child as ContentPresenter).SetBinding(ContentPresenter.ContentProperty, myBinding);
+            (border.Child as ContentPresenter).SetBinding(ContentPresenter.ContentProperty, myBinding);
             _content.Children.Add(border);
             // A strip at least 15 wide and 4 high previews the selected fill under the content.
             Rectangle colourLine = new Rectangle()

@@ -89,7 +89,7 @@ namespace BelneLia.Visualisation.Controls.Dialogs
                 Mode = BindingMode.OneWay,
                 Converter = new ObjectUIElementConverter()
             };
-            (((Border)border).Child as ContentPresenter).SetBinding(ContentPresenter.ContentProperty, myBinding);
+            (border.Child as ContentPresenter).SetBinding(ContentPresenter.ContentProperty, myBinding);
             _content.Children.Add(border);
             // A strip 4 units high and at least 15 wide under the content shows the chosen colour;
             // its width follows the panel.

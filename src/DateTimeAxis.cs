@@ -246,7 +246,7 @@ namespace BelneLia.Visualisation.Controls.Dialogs
 				{
 					// A zero-length range never gets here: it has no pair of major ticks, so its
 					// drag step has size 0 and a zero duration.
-					var density = (double)pixelWidth / range.Milliseconds * (double)recommendation.DragStep.ApproximateDuration.TotalMilliseconds;
+					var density = pixelWidth / range.Milliseconds * recommendation.DragStep.ApproximateDuration.TotalMilliseconds;
 					if (density < 1)
 					{
 						recommendation.DragStep.Double();

@@ -153,7 +153,7 @@ namespace BelneLia.Visualisation.Controls.Dialogs
 
             WorkingMessage.Text = builder.ToString();
 
-            (this as IWaitingControl).Active = builder.Length > 0;
+            Active = builder.Length > 0;
         }
 
         private Dictionary<object, string> _pending = new Dictionary<object, string>();
