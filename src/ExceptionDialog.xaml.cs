@@ -14,7 +14,7 @@ namespace BelneLia.Visualisation.Controls.Dialogs
 	{
 
 		/// <summary>
-		/// Constant string for {c4c53df2-f332-4377-942e-98c10a13d320}.
+		/// Marker caption that CreateDialog replaces with the UnexpectedError resource.
 		/// </summary>
 		private const string _unexpected = "{C4C53DF2-F332-4377-942E-98C10A13D320}";
 

@@ -140,7 +140,7 @@ namespace BelneLia.Visualisation.Controls.Dialogs
 	{
 		#region Index
 		/// <summary>
-		/// Indexer allows use of Section["KeyK"] syntax to get and set entries.
+		/// Indexer allows use of Section["Key"] syntax to get and set entries.
 		/// </summary>
 		/// <param name="index">The name of the key.</param>
 		public new string this[string index]
